@@ -108,7 +108,7 @@ public class GameTests
 			Assert.Equal(8, grid.GetWidth());
 			Assert.Equal(pastBridge ? 3 : 5, grid.GetHeight());
 			Assert.Equal(floor, grid.GetComponent<Renderer>().material.color);
-			Assert.Same(field, Assert.Single(Engine.objects.Where(o => o).Select(o => o.GetComponent<FieldData>()), f => f != null));
+			Assert.Same(field.gameObject, Assert.Single(Engine.objects, o => o.GetComponent<FieldData>() != null));
 		}
 	}
 
