@@ -66,6 +66,8 @@ public class CursorScript : MonoBehaviour
 			{
 				y--;
 			}
+			x = Mathf.Clamp(x, 0, grid.GetWidth()-1);
+			y = Mathf.Clamp(y, 0, grid.GetHeight()-1);
 
 			// A unit can only be picked up when its owner matches the current turn.
 			if (mode==SELECT && Input.GetKeyDown(KeyCode.O))

@@ -197,6 +197,11 @@ namespace UnityEngine
 		{
 			return Math.Abs(f);
 		}
+
+		public static int Clamp(int value, int min, int max)
+		{
+			return Math.Clamp(value, min, max);
+		}
 	}
 
 	public enum KeyCode { A, D, O, P, S, W, Space }

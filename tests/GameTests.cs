@@ -131,7 +131,7 @@ public class GameTests
 		Begin("Combat");
 		GridMaster grid = Find<GridMaster>();
 		GameObject unit = grid.GetObjAtLoc(0, 0), enemy = grid.GetObjAtLoc(7, 0);
-		Press("odo");
+		Press("waodo");	// W and A at the corner leave the cursor on the grid
 		Assert.True(grid.GetObjAtLoc(0, 0) == null);
 		Assert.Same(unit, grid.GetObjAtLoc(1, 0));
 		Assert.Equal(2, grid.Turn.GetTurnsLeft());
