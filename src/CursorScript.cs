@@ -174,6 +174,7 @@ public class CursorScript : MonoBehaviour
 				selectedObj = null;
 				mode = SELECT;
 				rend.material.color = originalcolor;
+				break;
 			}
 			tempx+=xmod;
 			tempy+=ymod;

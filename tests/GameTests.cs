@@ -147,14 +147,14 @@ public class GameTests
 	}
 
 	[Fact]
-	public void ShotsDamageTheWholeLineAndDestroyAtZero()
+	public void ShotsHitTheFirstUnitInLineAndDestroyAtZero()
 	{
 		Begin("Combat");
 		GridMaster grid = Find<GridMaster>();
 		CombatBehavior shooter = Find<CombatBehavior>("Unit00"), near = Find<CombatBehavior>("Unit02"), far = Find<CombatBehavior>("Unit70");
 		Press("ssodddwwo");
 		Press("aaapd");
-		Assert.Equal(new[] { 5, 4, 4 }, new[] { shooter.hp, near.hp, far.hp });
+		Assert.Equal(new[] { 5, 4, 5 }, new[] { shooter.hp, near.hp, far.hp });
 		Assert.Equal(1, grid.Turn.GetTurnsLeft());
 
 		Press("pw");
@@ -163,7 +163,7 @@ public class GameTests
 		Press("pdddddddpa");
 		Assert.False(near.gameObject);
 		Assert.True(grid.GetObjAtLoc(3, 0) == null);
-		Assert.Equal(4, shooter.hp);
+		Assert.Equal(5, shooter.hp);
 	}
 
 	[Fact]
