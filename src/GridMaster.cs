@@ -12,7 +12,7 @@ public class GridMaster : MonoBehaviour
 
 	private FieldData specs;
 	private int xScale,yScale;
-	private Vector3 topRight;
+	private Vector3 topLeft;
 
 	public TurnMaster Turn;
 
@@ -30,7 +30,7 @@ public class GridMaster : MonoBehaviour
 
 		// Offset of cell (0,0): for an 8 by 5 grid this is (-3.5, 0, 2), so cell centres fall on
 		// whole units.
-		topRight = transform.position+new Vector3((-xScale/2f)+.5f,0,(yScale/2f)-.5f);
+		topLeft = transform.position+new Vector3((-xScale/2f)+.5f,0,(yScale/2f)-.5f);
 		transform.localScale = new Vector3(specs.gridX,1,specs.gridY);
 		Turn = (TurnMaster)GameObject.FindGameObjectWithTag("Turn").GetComponent("TurnMaster");
 	}
@@ -52,7 +52,7 @@ public class GridMaster : MonoBehaviour
 			{
 				if (CHARGRID[i,j] && CHARGRID[i,j].Equals(obj))
 				{
-					return topRight +new Vector3(i,1,-j);
+					return topLeft +new Vector3(i,1,-j);
 				}
 			}
 		}
@@ -100,7 +100,7 @@ public class GridMaster : MonoBehaviour
 
 	public Vector3 GetPhysLocation(int x, int y)
 	{
-		return topRight+new Vector3(x,1,-y);
+		return topLeft+new Vector3(x,1,-y);
 	}
 
 	/// <summary>
